@@ -21,6 +21,7 @@ public static class Scenes
 
 		controller.ball_pre = new GameObject("ball");
 		controller.ball_pre.AddComponent<Rigidbody>();
+		controller.ball_pre.AddComponent<Ball>();
 		controller.pin_pre = new GameObject("pins");
 		for (int i = 0; i < 10; i++)
 		{
