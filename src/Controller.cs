@@ -391,12 +391,13 @@ public class Controller : MonoBehaviour
 		
 		yield return new WaitForSeconds(1);
 			
-		// A pin still standing keeps localEulerAngles.x at exactly 270, and any other angle counts
-		// as knocked. Knocked pins are destroyed here so the next ball of the frame only faces the
-		// standing ones, and a pin already destroyed counts as down again.
+		// A pin still standing keeps localEulerAngles.x within 5 degrees of 270, so one that only
+		// settled or was nudged stays, and a pin tilted further counts as knocked. Knocked pins are
+		// destroyed here so the next ball of the frame only faces the standing ones, and a pin
+		// already destroyed counts as down again.
 		if(pin1 != null)
 		{
-			if(pin1.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin1.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin1);
 				remaining--;
@@ -408,7 +409,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin2 != null)
 		{
-			if(pin2.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin2.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin2);
 				remaining--;
@@ -420,7 +421,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin3 != null)
 		{
-			if(pin3.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin3.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin3);
 				remaining--;
@@ -432,7 +433,7 @@ public class Controller : MonoBehaviour
 		 
 		if(pin4 != null)
 		{
-			if(pin4.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin4.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin4);
 				remaining--;
@@ -444,7 +445,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin5 != null)
 		{
-			if(pin5.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin5.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin5);
 				remaining--;
@@ -456,7 +457,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin6 != null)
 		{
-			if(pin6.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin6.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin6);
 				remaining--;
@@ -468,7 +469,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin7 != null)
 		{
-			if(pin7.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin7.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin7);
 				remaining--;
@@ -480,7 +481,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin8 != null)
 		{
-			if(pin8.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin8.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin8);
 				remaining--;
@@ -492,7 +493,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin9 != null)
 		{
-			if(pin9.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin9.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin9);
 				remaining--;
@@ -504,7 +505,7 @@ public class Controller : MonoBehaviour
 		
 		if(pin10 != null)
 		{
-			if(pin10.transform.localEulerAngles.x != 270)
+			if(Mathf.Abs(pin10.transform.localEulerAngles.x - 270) > 5)
 			{
 				Destroy(pin10);
 				remaining--;

@@ -136,6 +136,7 @@ public class GameTests
 		Roll("hit 1 2 3 4");
 		Assert.Equal(4, Count("sound: hitss"));
 		Assert.Equal(6, Standing());
+		GameObject.Find("pins(Clone)").transform.GetChild(7).localEulerAngles = new Vector3(270.01f, 0, 0);
 		string board = Roll("hit 5 6 7");
 		Assert.Contains("label 4 (266,188,36,33)", board);
 		Assert.Contains("label 3 (303,188,36,33)", board);
