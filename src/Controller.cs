@@ -28,7 +28,7 @@ public class Controller : MonoBehaviour
 	private Vector2 startPos;
     private Vector2 endPos;
 	
-	private bool turn_turn;	
+	private bool p1_rolled;	
 	private bool help_show;
 	private bool spare_show;
 	private bool strike_show;
@@ -36,7 +36,7 @@ public class Controller : MonoBehaviour
 	
 	private bool p1win;
 	private bool p1turn;
-    private bool stopa;
+    private bool settling;
 	
 	private bool isgo;
 	private bool isgp;
@@ -74,10 +74,10 @@ public class Controller : MonoBehaviour
 	
 	public UnityScript.Lang.Array angle = new UnityScript.Lang.Array();
 	
-	private float mango;
+	private float banner_progress;
 	
-	private float h_variable;
-	private float w_variable;
+	private float banner_height;
+	private float banner_width;
 	private float time_call;
 	private float height;
     private float power;
@@ -178,12 +178,12 @@ public class Controller : MonoBehaviour
 		if(touched == true)
 		{
 			touched = false;
-			StartCoroutine(stepo());
+			StartCoroutine(settle_delay());
 		}
 		
 		// Waits until every surviving pin moves slower than 0.5 before scoring. A null pin,
 		// already destroyed, counts as still.
-		if (stopa)
+		if (settling)
         {
             if (pin1 != null && pin1.GetComponent<Rigidbody>().velocity != Vector3.zero &&
                 pin1.GetComponent<Rigidbody>().velocity.magnitude >= 0.5)
@@ -227,7 +227,7 @@ public class Controller : MonoBehaviour
             }
             else
             {
-                stopa = false;
+                settling = false;
                 StartCoroutine(regen());
             }
         }
@@ -368,10 +368,10 @@ public class Controller : MonoBehaviour
 		}
 	}
 	
-	IEnumerator stepo()
+	IEnumerator settle_delay()
     {
         yield return new WaitForSeconds(1);
-        stopa = true;
+        settling = true;
     }
 	
 	IEnumerator regen()
@@ -379,10 +379,10 @@ public class Controller : MonoBehaviour
 		// Captures whose frame just finished before p1turn is flipped below. The scoreboard then
 		// highlights the player who rolled, not the one about to.
 		if(p1turn)
-		turn_turn = true;
+		p1_rolled = true;
 		
 		else
-		turn_turn = false;
+		p1_rolled = false;
 			
 		// Resets to 10 before the count, so after the checks it holds the standing pins for this
 		// ball alone, counting pins destroyed earlier in the frame as down.
@@ -867,7 +867,7 @@ public class Controller : MonoBehaviour
 				// per-frame values always reflect the current arrays.
 				score_calculator();
 				
-				if(turn_turn)
+				if(p1_rolled)
 				{
 					GUI.DrawTexture(new Rect(160,100,960,203),sc1_star);
 					GUI.DrawTexture(new Rect(160,426,960,203),sc2);
@@ -936,20 +936,20 @@ public class Controller : MonoBehaviour
 				
 				if(spare_show)
 				{
-					// Grows the banner from zero to full size over two seconds. Lerp clamps mango
-					// at 1, so width reaches the texture width exactly and the equality check ends
-					// it, then the game pauses on the scoreboard.
-					mango += Time.deltaTime / 2;
+					// Grows the banner from zero to full size over two seconds. Lerp clamps
+					// banner_progress at 1, so width reaches the texture width exactly and the equality
+					// check ends it, then the game pauses on the scoreboard.
+					banner_progress += Time.deltaTime / 2;
 					
-					w_variable = Mathf.Lerp(0,spare.width,mango);
-					h_variable = Mathf.Lerp(0,spare.height,mango);
+					banner_width = Mathf.Lerp(0,spare.width,banner_progress);
+					banner_height = Mathf.Lerp(0,spare.height,banner_progress);
 					
-					GUI.DrawTexture(new Rect((native_width / 2) - (w_variable / 2),(native_height / 2) - (h_variable / 2),w_variable,h_variable),spare);
+					GUI.DrawTexture(new Rect((native_width / 2) - (banner_width / 2),(native_height / 2) - (banner_height / 2),banner_width,banner_height),spare);
 					
-					if(w_variable == spare.width)
+					if(banner_width == spare.width)
 					{
 						spare_show = false;
-						mango = 0;
+						banner_progress = 0;
 						Time.timeScale = 0;
 						show_score = true;
 					}
@@ -957,17 +957,17 @@ public class Controller : MonoBehaviour
 				
 				else if(strike_show)
 				{
-					mango += Time.deltaTime / 2;
+					banner_progress += Time.deltaTime / 2;
 					
-					w_variable = Mathf.Lerp(0,strike.width,mango);
-					h_variable = Mathf.Lerp(0,strike.height,mango);
+					banner_width = Mathf.Lerp(0,strike.width,banner_progress);
+					banner_height = Mathf.Lerp(0,strike.height,banner_progress);
 					
-					GUI.DrawTexture(new Rect((native_width / 2) - (w_variable / 2),(native_height / 2) - (h_variable / 2),w_variable,h_variable),strike);
+					GUI.DrawTexture(new Rect((native_width / 2) - (banner_width / 2),(native_height / 2) - (banner_height / 2),banner_width,banner_height),strike);
 					
-					if(w_variable == strike.width)
+					if(banner_width == strike.width)
 					{
 						strike_show = false;
-						mango = 0;
+						banner_progress = 0;
 						Time.timeScale = 0;
 						show_score = true;
 					}
@@ -975,20 +975,20 @@ public class Controller : MonoBehaviour
 				
 				else if(pin_show)
 				{
-					mango += Time.deltaTime / 2;
+					banner_progress += Time.deltaTime / 2;
 					
 					// Indexes the banner by pins down, 0 to 9, which fits the 10-slot array. On a
 					// second ball, remaining counts only the pins still standing, not the pins
 					// knocked by that ball.
-					w_variable = Mathf.Lerp(0,pc[10 - remaining].width,mango);
-					h_variable = Mathf.Lerp(0,pc[10 - remaining].height,mango);
+					banner_width = Mathf.Lerp(0,pc[10 - remaining].width,banner_progress);
+					banner_height = Mathf.Lerp(0,pc[10 - remaining].height,banner_progress);
 					
-					GUI.DrawTexture(new Rect((native_width / 2) - (w_variable / 2),(native_height / 2) - (h_variable / 2),w_variable,h_variable),pc[10 - remaining]);
+					GUI.DrawTexture(new Rect((native_width / 2) - (banner_width / 2),(native_height / 2) - (banner_height / 2),banner_width,banner_height),pc[10 - remaining]);
 					
-					if(w_variable == pc[10 - remaining].width)
+					if(banner_width == pc[10 - remaining].width)
 					{
 						pin_show = false;
-						mango = 0;
+						banner_progress = 0;
 						Time.timeScale = 0;
 						show_score = true;
 					}
