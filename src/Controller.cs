@@ -154,8 +154,8 @@ public class Controller : MonoBehaviour
 		help_show = true;
 		
 		p1turn = true;
-		ball = Instantiate(ball_pre) as GameObject;
-		pin = Instantiate(pin_pre) as GameObject;
+		ball = Instantiate(ball_pre);
+		pin = Instantiate(pin_pre);
 		
 		pin1 = pin.transform.GetChild(0).gameObject;
 		pin2 = pin.transform.GetChild(1).gameObject;
@@ -524,7 +524,7 @@ public class Controller : MonoBehaviour
 			if(pin != null)
 			Destroy(pin);
 			
-			pin = Instantiate(pin_pre) as GameObject;
+			pin = Instantiate(pin_pre);
 			
 			pin1 = pin.transform.GetChild(0).gameObject;
 			pin2 = pin.transform.GetChild(1).gameObject;
@@ -622,7 +622,7 @@ public class Controller : MonoBehaviour
 			if(pin != null)
 			Destroy(pin);
 			
-			pin = Instantiate(pin_pre) as GameObject;
+			pin = Instantiate(pin_pre);
 			pin1 = pin.transform.GetChild(0).gameObject;
 			pin2 = pin.transform.GetChild(1).gameObject;
 			pin3 = pin.transform.GetChild(2).gameObject;
@@ -700,7 +700,7 @@ public class Controller : MonoBehaviour
 		if(ball != null)
 		Destroy(ball);
 		
-        ball = Instantiate(ball_pre) as GameObject;
+        ball = Instantiate(ball_pre);
         flick = false;
 	}
 	
