@@ -781,13 +781,13 @@ public class Controller : MonoBehaviour
 			GUI.DrawTexture(new Rect(640 - (go_text.width / 2),210,go_text.width,go_text.height),go_text);
 			
 			if(total1 > total2)
-			GUI.Label(new Rect(0,310,1280,100),menu.name1 + " WINS", gos);
+			GUI.Label(new Rect(0,310,native_width,100),menu.name1 + " WINS", gos);
 			
 			else if(total1 < total2)
-			GUI.Label(new Rect(0,310,1280,100),menu.name2 + " WINS", gos);
+			GUI.Label(new Rect(0,310,native_width,100),menu.name2 + " WINS", gos);
 			
 			else if(total1 == total2)
-			GUI.Label(new Rect(0,310,1280,100),"GAME DRAW...",gos);
+			GUI.Label(new Rect(0,310,native_width,100),"GAME DRAW...",gos);
 			
 			GUI.Label(new Rect(190,400,450,100),menu.name1 + " : " + total1,ns);
 			GUI.Label(new Rect(640,400,450,100),menu.name2 + " : " + total2,ns);
@@ -841,9 +841,9 @@ public class Controller : MonoBehaviour
 			if(help_show)
 			{
 				GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
-				GUI.DrawTexture(new Rect(0,0,1280,800),help_bg);
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height),help_bg);
 				
-				if (GUI.Button(new Rect(0,0,1280,800), "",ls))
+				if (GUI.Button(new Rect(0,0,native_width,native_height), "",ls))
 				{
 					help_show = false;
 					PlayerPrefs.SetInt("ft",1);
@@ -852,11 +852,11 @@ public class Controller : MonoBehaviour
 			
 			if(show_score)
 			{
-				GUI.DrawTexture(new Rect(0,0,1280,800),dark);
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height),dark);
 				
 				// A full-screen button over the scoreboard. A tap resumes time and brings the
 				// camera back, and cam_wapis re-enables input after one second.
-				if (GUI.Button(new Rect(0,0,1280,800), "",ls))
+				if (GUI.Button(new Rect(0,0,native_width,native_height), "",ls))
 				{
 					show_score = false;
 					Time.timeScale = 1;
@@ -911,13 +911,13 @@ public class Controller : MonoBehaviour
 				if(p1turn)
 				{
 					GUI.DrawTexture(new Rect(0,10,score_bg_left_wari.width,score_bg_left_wari.height),score_bg_left_wari);
-					GUI.DrawTexture(new Rect(1280 - score_bg_rite.width,10,score_bg_rite.width,score_bg_rite.height),score_bg_rite);
+					GUI.DrawTexture(new Rect(native_width - score_bg_rite.width,10,score_bg_rite.width,score_bg_rite.height),score_bg_rite);
 				}
 				
 				else
 				{
 					GUI.DrawTexture(new Rect(0,10,score_bg_left.width,score_bg_left.height),score_bg_left);
-					GUI.DrawTexture(new Rect(1280 - score_bg_rite_wari.width,10,score_bg_rite_wari.width,score_bg_rite_wari.height),score_bg_rite_wari);
+					GUI.DrawTexture(new Rect(native_width - score_bg_rite_wari.width,10,score_bg_rite_wari.width,score_bg_rite_wari.height),score_bg_rite_wari);
 				}
 				
 				GUI.Label(new Rect(0,10,220,131), menu.name1,ns);
@@ -929,10 +929,10 @@ public class Controller : MonoBehaviour
 				GUI.DrawTexture(new Rect((640 - frame_bg.width / 2),10,frame_bg.width,70),frame_bg);
 				
 				if(p1turn)
-				GUI.Label(new Rect(0,10,1280,70), "FRAME : " + (wari1 + 1).ToString(),ls);
+				GUI.Label(new Rect(0,10,native_width,70), "FRAME : " + (wari1 + 1).ToString(),ls);
 				
 				else
-				GUI.Label(new Rect(0,10,1280,70), "FRAME : " + (wari2 + 1).ToString(),ls);
+				GUI.Label(new Rect(0,10,native_width,70), "FRAME : " + (wari2 + 1).ToString(),ls);
 				
 				if(spare_show)
 				{
