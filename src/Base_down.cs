@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class Base_down : MonoBehaviour
 {
-    public Base_down()
-    {
-    }
-
     public virtual void Start()
     {
     }
@@ -19,9 +15,5 @@ public class Base_down : MonoBehaviour
     {
         // Destroy is deferred to frame end; the colliding object always goes, whatever it is.
         Destroy(col.gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 }
